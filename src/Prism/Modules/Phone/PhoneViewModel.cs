@@ -271,6 +271,7 @@ namespace Prism.Modules.Phone
             // size.
             Marshal.StructureToPtr(addr, iptemp, true);
             CommApi.BtTrayDispatcher.Invoke(BttrayGuid, "PROCESS_PHONE_COMMAND", iptemp, (uint)iSize);
+            Marshal.FreeHGlobal(iptemp);
         }
 
         private bool CanDnuExecute(object param)
