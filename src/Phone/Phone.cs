@@ -31,12 +31,12 @@ namespace Phone
         /// Prebuilt sender arrays, passed as the sender of IncomingCall, TalkingStart and
         /// TalkingEnd so handlers can tell which event fired.
         /// </summary>
-        object[] eventObject;
+        object[] incomingCallSender;
 
         SystemState talking;
-        object[] eventObject2;
+        object[] talkingStartSender;
         
-        object[] eventObject3;
+        object[] talkingEndSender;
 
         Form form;
 
@@ -74,9 +74,9 @@ namespace Phone
             // Dispose.
             incoming = new SystemState(SystemProperty.PhoneIncomingCall, true);
             talking = new SystemState(SystemProperty.PhoneCallState, true);
-            eventObject = new object[] { this, "IncomingCall" };
-            eventObject2 = new object[] { this, "TalkingStart" };
-            eventObject3 = new object[] { this, "TalkingEnd" };
+            incomingCallSender = new object[] { this, "IncomingCall" };
+            talkingStartSender = new object[] { this, "TalkingStart" };
+            talkingEndSender = new object[] { this, "TalkingEnd" };
             incoming.Changed += new ChangeEventHandler(incoming_Changed);
             talking.Changed += new ChangeEventHandler(talking_Changed);
 
@@ -108,7 +108,7 @@ namespace Phone
                 CurrentCallNumber = SystemState.PhoneTalkingCallerNumber;
                 // Handlers receive an object array holding this Phone and the event name as the
                 // sender, and null as the EventArgs.
-                TalkingStart.Invoke(eventObject2, null);
+                TalkingStart.Invoke(talkingStartSender, null);
                 if (form != null)
                 {
                     form.Activate();
@@ -118,7 +118,7 @@ namespace Phone
             {
                 if (!SystemState.PhoneCallTalking && TalkingEnd != null)
                 {
-                    TalkingEnd.Invoke(eventObject3, null);
+                    TalkingEnd.Invoke(talkingEndSender, null);
                     if (form != null)
                     {
                         form.Activate();
@@ -136,7 +136,7 @@ namespace Phone
             if (SystemState.PhoneIncomingCall && IncomingCall != null)
             {
                 IncomingNumber = SystemState.PhoneIncomingCallerNumber;
-                IncomingCall.Invoke(eventObject, null);
+                IncomingCall.Invoke(incomingCallSender, null);
                 if (form != null)
                 {
                     form.Activate();
