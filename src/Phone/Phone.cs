@@ -24,7 +24,7 @@ namespace Phone
         public event EventHandler TalkingEnd;
 
 
-        Microsoft.WindowsMobile.Telephony.Phone p = new Microsoft.WindowsMobile.Telephony.Phone();
+        Microsoft.WindowsMobile.Telephony.Phone phone = new Microsoft.WindowsMobile.Telephony.Phone();
 
         SystemState incoming;
         /// <summary>
@@ -151,7 +151,7 @@ namespace Phone
         public void Call(string Number)
         {
             // The parent form, if any, is brought forward right after dialling.
-            p.Talk(Number);
+            phone.Talk(Number);
             if (form != null)
             {
                 form.Activate();
